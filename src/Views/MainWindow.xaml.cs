@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Input;
+using DallaTor.Shell.ViewModels;
+
+namespace DallaTor.Shell.Views;
+
+public partial class MainWindow : Window
+{
+    public MainWindow(MainViewModel viewModel)
+    {
+        InitializeComponent();
+        DataContext = viewModel;
+    }
+
+    private void TitleBar_MouseDown(object sender, MouseButtonEventArgs e)
+    {
+        // DragMove throws unless the left button is pressed, so other buttons are ignored.
+        if (e.ChangedButton == MouseButton.Left)
+        {
+            DragMove();
+        }
+    }
+}
