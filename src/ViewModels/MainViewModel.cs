@@ -29,6 +29,10 @@ public partial class MainViewModel : ObservableObject
     {
         // Every navigation resolves the view model from the container and builds a fresh view.
         // Unknown names, and null, fall through to the dashboard.
+        // The dashboard being left stops its timer, which would otherwise keep running.
+        if (CurrentView?.DataContext is DashboardViewModel shownDashboard)
+            shownDashboard.StopTimer();
+
         switch (viewName)
         {
             case "Dashboard":

@@ -57,11 +57,11 @@ public partial class ProfileViewModel : ObservableObject
         _tokenStorage.ClearToken();
         App.CurrentUserDisplayName = null;
 
-        // Закрываем главное окно
-        System.Windows.Application.Current.Windows[0]?.Close();
-
         // Открываем окно входа
         var loginWindow = App.ServiceProvider.GetRequiredService<LoginWindow>();
         loginWindow.Show();
+
+        // Закрываем главное окно
+        System.Windows.Application.Current.Windows[0]?.Close();
     }
 }

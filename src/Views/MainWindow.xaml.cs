@@ -10,6 +10,9 @@ public partial class MainWindow : Window
     {
         InitializeComponent();
         DataContext = viewModel;
+        // WPF made the login window the main window and clears it when that window closes; the
+        // title bar commands act on Application.MainWindow.
+        Application.Current.MainWindow = this;
     }
 
     private void TitleBar_MouseDown(object sender, MouseButtonEventArgs e)
