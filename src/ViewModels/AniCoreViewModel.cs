@@ -111,32 +111,38 @@ public partial class AniCoreViewModel : ObservableObject
         LogText = string.Empty;
         StatusText = "Installation started...";
 
-        // Iterates a snapshot, because typing in the search box during the install rebuilds
-        // FilteredApps.
-        foreach (var app in FilteredApps.ToList())
+        try
         {
-            app.Status = "Installing";
-            AppendLog($"▶ Installing {app.Name} ({app.WingetId})...");
-
-            // Progress messages may arrive off the UI thread, so they are marshalled to the
-            // dispatcher before touching the bound LogText.
-            await _wingetService.InstallPackageAsync(app.WingetId, message =>
+            // Iterates a snapshot, because typing in the search box during the install rebuilds
+            // FilteredApps.
+            foreach (var app in FilteredApps.ToList())
             {
-                Application.Current.Dispatcher.Invoke(() =>
+                app.Status = "Installing";
+                AppendLog($"▶ Installing {app.Name} ({app.WingetId})...");
+
+                // Progress messages may arrive off the UI thread, so they are marshalled to the
+                // dispatcher before touching the bound LogText.
+                await _wingetService.InstallPackageAsync(app.WingetId, message =>
                 {
-                    AppendLog(message);
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        AppendLog(message);
+                    });
                 });
-            });
 
-            // Apps install one at a time, and each is marked Installed once its install call
-            // returns.
-            app.Status = "Installed";
-            AppendLog($"✔ {app.Name} done.\n");
+                // Apps install one at a time, and each is marked Installed once its install call
+                // returns.
+                app.Status = "Installed";
+                AppendLog($"✔ {app.Name} done.\n");
+            }
+
+            AppendLog("✅ All programs installed.");
+            StatusText = "Installation completed.";
         }
-
-        AppendLog("✅ All programs installed.");
-        StatusText = "Installation completed.";
-        IsInstalling = false;
+        finally
+        {
+            IsInstalling = false;
+        }
     }
 
     private void AppendLog(string text) => LogText += text + Environment.NewLine;

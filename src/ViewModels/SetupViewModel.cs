@@ -57,25 +57,31 @@ public partial class SetupViewModel : ObservableObject
         IsInstalling = true;
         LogText = string.Empty;
 
-        // Iterating a snapshot keeps the loop from throwing if Apps changes during an await.
-        foreach (var app in Apps.ToList())
+        try
         {
-            app.Status = "Installing";
-            AppendLog($"▶ Устанавливаем {app.Name} ({app.WingetId})...");
-
-            // Packages install one at a time. Log lines go through the Dispatcher because LogText
-            // is bound to the UI.
-            await _wingetService.InstallPackageAsync(app.WingetId, message =>
+            // Iterating a snapshot keeps the loop from throwing if Apps changes during an await.
+            foreach (var app in Apps.ToList())
             {
-                Application.Current.Dispatcher.Invoke(() => AppendLog(message));
-            });
+                app.Status = "Installing";
+                AppendLog($"▶ Устанавливаем {app.Name} ({app.WingetId})...");
 
-            app.Status = "Installed";
-            AppendLog($"✔ {app.Name} завершён.\n");
+                // Packages install one at a time. Log lines go through the Dispatcher because LogText
+                // is bound to the UI.
+                await _wingetService.InstallPackageAsync(app.WingetId, message =>
+                {
+                    Application.Current.Dispatcher.Invoke(() => AppendLog(message));
+                });
+
+                app.Status = "Installed";
+                AppendLog($"✔ {app.Name} завершён.\n");
+            }
+
+            AppendLog("✅ Все программы установлены.");
         }
-
-        AppendLog("✅ Все программы установлены.");
-        IsInstalling = false;
+        finally
+        {
+            IsInstalling = false;
+        }
     }
 
     private void AppendLog(string text)
