@@ -47,7 +47,7 @@ namespace DallaTor.Shell.ViewModels
 
         public ObservableCollection<ActivityItem> RecentActivity { get; } = new();
         public ObservableCollection<string> Recommendations { get; } = new();
-        [ObservableProperty] private ObservableCollection<DallaTor.Shell.Services.DiskInfo> _disks = new();
+        [ObservableProperty] private ObservableCollection<DiskInfo> _disks = new();
         /// <summary>
         /// Filled only in the constructor. The timer refreshes load values but never the
         /// temperature.
