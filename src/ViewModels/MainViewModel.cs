@@ -68,19 +68,19 @@ public partial class MainViewModel : ObservableObject
 
     // Команды для наших "кастомных" кнопок в окне
     [RelayCommand]
-    private void CloseApp() => System.Windows.Application.Current.Shutdown();
+    private void CloseApp() => Application.Current.Shutdown();
 
     [RelayCommand]
-    private void MinimizeApp() => System.Windows.Application.Current.MainWindow.WindowState = System.Windows.WindowState.Minimized;
+    private void MinimizeApp() => Application.Current.MainWindow.WindowState = WindowState.Minimized;
 
     [RelayCommand]
     private void MaximizeApp()
     {
-        var window = System.Windows.Application.Current.MainWindow;
+        var window = Application.Current.MainWindow;
         // Toggles between maximized and normal. Minimized counts as not maximized, so from
         // minimized it goes to maximized.
-        window.WindowState = window.WindowState == System.Windows.WindowState.Maximized
-            ? System.Windows.WindowState.Normal
-            : System.Windows.WindowState.Maximized;
+        window.WindowState = window.WindowState == WindowState.Maximized
+            ? WindowState.Normal
+            : WindowState.Maximized;
     }
 }
